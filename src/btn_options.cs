@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class btn_options : MonoBehaviour {
+
+	void OnMouseDown(){
+	}
+	
+	void OnMouseUpAsButton() {
+		GameObject _aux = Instantiate (obj_repository_bh.instance.options_main, new Vector3(0, 0, -20), Quaternion.identity) as GameObject;
+		
+		_aux.transform.parent = Camera.main.transform;
+		
+		_aux.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, -20);
+	}
+	
+	void OnMouseEnter() {
+	}
+
+	void OnMouseExit() {
+	}
+	
+
+}
