@@ -105,6 +105,17 @@ public partial class game_manager_bh : MonoBehaviour {
 		add_help();
     }
     
+    //carga el nivel elegido: mapas/<mundo>_<nivel>
+    private void select_map(){
+    	mapa_actual = Resources.Load<TextAsset>("mapas/" + root.mundo_actual + "_" + root.nivel_actual).text;
+    	string[] _cabecera = mapa_actual.Split(';')[0].Split(',');
+    	ganar_matando_enemigos = _cabecera.Length > 2 && int.Parse(_cabecera[2]) == 1;
+    	//los niveles 1, 2 y 3 del primer mundo presentan al mono, al ninja y al sniper
+    	if(root.mundo_actual == 1 && root.nivel_actual <= 3){
+    		crear_cartel_help = root.nivel_actual - 1;
+    	}
+    }
+    
     private void add_help(){
     	if(crear_cartel_help == -1){
     		return;

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 
 public class player_mapa_bh : MonoBehaviour {
 
+    //indices de get_atributos_armas
+    public enum att_types { melee, ranged }
+
     private SpriteRenderer sp_renderer;//sprite y orden de dibujo
     private int tipo; //tipo de unidad
 
