@@ -158,9 +158,25 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
 		public bool loop;
-		public void Play() => sonar(clip, volume, loop);
+		float volumen = 1;
+		[NonSerialized] bool sonando;
+		// la musica que suena cambia de volumen al momento
+		public float volume
+		{
+			get => volumen;
+			set
+			{
+				bool cambio = value != volumen;
+				volumen = value;
+				if (cambio && sonando && loop) sonar(clip, volumen, loop);
+			}
+		}
+		public void Play()
+		{
+			sonando = true;
+			sonar(clip, volume, loop);
+		}
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) => sonar(clip, volume, false);
 		static void sonar(AudioClip clip, float volume, bool loop) =>
 			Console.WriteLine(FormattableString.Invariant($"sound: {clip?.name} at volume {volume:0.00}") + (loop ? " (loop)" : ""));
