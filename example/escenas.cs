@@ -172,6 +172,7 @@ public static class escenas {
 		_caida.btn_opt_chico = _opt;
 		_caida.texto_help = nuevo("texto_help", _cam.transform, 0, 3.5f, 10);
 		dibujo(_caida.texto_help, "texto_help", 8, 1);
+		_caida.texto_help.AddComponent<fade_in>();
 		_caida.texto_help.SetActive(false);
 	}
 

@@ -51,8 +51,15 @@ public static class juego {
 		Resources.folder = _carpeta;
 		root.mundo_actual = 1;
 		root.nivel_actual = 4;
+		root.nivel_real = 3;
 		Application.LoadLevel("juego");
 		orden("frames 2");
+	}
+
+	// click sobre un objeto de la escena por su nombre
+	public static void click_en(string _nombre, int _cuadros = 0){
+		Vector3 _p = uno<Transform>(_nombre).position;
+		orden("click " + _p.x + " " + _p.y, "frames " + _cuadros);
 	}
 
 	public static T uno<T>(string _nombre){
