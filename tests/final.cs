@@ -108,6 +108,17 @@ public class final {
 	}
 
 	[Fact]
+	public void opciones_en_juego_pausan_el_mapa(){
+		juego.iniciar();
+		juego.mapa("16,14", (4, 1, 1, 32));
+		juego.click_en("btn_options");
+		Assert.NotNull(GameObject.Find("options_mapa(Clone)"));
+		Assert.True(manager().get_pause_opt());
+		juego.casilla(3, 1, 60);
+		Assert.Equal(new[]{ 1, 1 }, juego.casilla_de(juego.personaje(1).gameObject));
+	}
+
+	[Fact]
 	public void ayuda_del_personaje_pausa_y_se_cierra_tras_el_click(){
 		juego.iniciar();
 		juego.mapa("16,14", (4, 1, 1, 32));
