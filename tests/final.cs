@@ -1,12 +1,9 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static juego;
 
 public class final {
-
-	static game_manager_bh manager(){
-		return GameObject.FindGameObjectWithTag("manager").GetComponent<game_manager_bh>();
-	}
 
 	static float[] alfas_estrellas(){
 		Transform _cartel = juego.uno<Transform>("cartel_win(Clone)");

@@ -62,6 +62,19 @@ public static class juego {
 		orden("click " + _p.x + " " + _p.y, "frames " + _cuadros);
 	}
 
+	public static game_manager_bh manager(){
+		return GameObject.FindGameObjectWithTag("manager").GetComponent<game_manager_bh>();
+	}
+
+	public static nodo_caminata_bh nodo(int _c, int _f){
+		return manager().nodos_mapa_script[_c, _f];
+	}
+
+	// el objeto esta en la casilla (columna, fila)
+	public static void en(Component _o, int _c, int _f){
+		Assert.Equal(new[]{ _c, _f }, casilla_de(_o.gameObject));
+	}
+
 	public static T uno<T>(string _nombre){
 		return Engine.SceneObjects.First(g => g.name == _nombre).GetComponent<T>();
 	}

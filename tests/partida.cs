@@ -2,20 +2,9 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static juego;
 
 public class partida {
-
-	static game_manager_bh manager(){
-		return GameObject.FindGameObjectWithTag("manager").GetComponent<game_manager_bh>();
-	}
-
-	static nodo_caminata_bh nodo(int _c, int _f){
-		return manager().nodos_mapa_script[_c, _f];
-	}
-
-	static void en(player_mapa_bh _p, int _c, int _f){
-		Assert.Equal(new[]{ _c, _f }, juego.casilla_de(_p.gameObject));
-	}
 
 	[Fact]
 	public void nivel_con_mision_de_matar_texto_y_musica_del_mundo(){
