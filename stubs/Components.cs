@@ -127,13 +127,10 @@ namespace UnityEngine
 			actual = clip;
 			quedan = clip.frames;
 		}
-		public bool GetTrigger(string name) => triggers.Contains(name);
 		public void SetBool(string name, bool value) => valores[name] = value ? 1 : 0;
 		public bool GetBool(string name) => valores.TryGetValue(name, out int v) && v != 0;
 		public void SetInteger(string name, int value) => valores[name] = value;
-		public int GetInteger(string name) => valores.TryGetValue(name, out int v) ? v : 0;
 		public void SetLayerWeight(int layerIndex, float weight) => pesos[layerIndex] = weight;
-		public float GetLayerWeight(int layerIndex) => pesos.TryGetValue(layerIndex, out float p) ? p : 0;
 
 		// un cuadro del clip en curso; al terminar manda su evento al objeto
 		internal void avanzar()

@@ -225,7 +225,6 @@ namespace UnityEngine
 		}
 		public static void SetInt(string key, int value) => valores[key] = value;
 		public static int GetInt(string key, int defaultValue) => valores.TryGetValue(key, out int v) ? v : defaultValue;
-		public static int GetInt(string key) => GetInt(key, 0);
 		public static void Save()
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(archivo)));

@@ -41,7 +41,6 @@ namespace UnityEngine
 		}
 		public GameObject() : this("New Game Object") { }
 
-		public bool activeSelf => activo;
 		public bool activeInHierarchy => activo && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => activo = value;
 		// un prefab es un asset: fuera de la escena
