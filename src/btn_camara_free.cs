@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class btn_camara_free : MonoBehaviour {
 
-	bool free_movement = false;
+	bool free_movement = true;
 	public Sprite cam_off;
 	public Sprite cam_on;
 	SpriteRenderer sp_renderer;

@@ -83,7 +83,7 @@ public class partida {
 		juego.orden("frames 200", "down 8 -3", "move 30 -3", "up 30 -3", "frames 100");
 		Assert.Equal(8.19f, _cam.position.x, 2);
 		//el boton de camara pasa a seguir al personaje
-		juego.click_en("btn_camara");
+		Assert.Equal("cam_on", juego.uno<SpriteRenderer>("btn_camara").sprite.name);
 		juego.click_en("btn_camara");
 		Assert.False(_cam.GetComponent<camara_free_movement>().get_free_movement());
 		juego.casilla(11, 1, 250);
