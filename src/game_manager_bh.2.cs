@@ -496,6 +496,7 @@ public partial class game_manager_bh : MonoBehaviour {
 	}
 
 	public void check_victoria() {
+		if (juego_ganado || juego_perdido) return;
 		bool victoria_activada = false;
 
 		//primero chekeo si gano matando enemigos

@@ -79,7 +79,7 @@ public class root : MonoBehaviour
 		if(nivel_actual > nivel_max_per_mundo)
 		{	
 			nivel_actual = 1;
-			nivel = nivel_actual;
+			if(mundo_actual == mundo) nivel = nivel_actual;
 			if(mundo_actual >= mundo_max){ ganaste_el_juego = true; }
 			else if(mundo_actual == mundo){mundo++; mundo_actual++;}
 		}

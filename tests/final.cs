@@ -56,6 +56,12 @@ public class final {
 		juego.orden("frames 1");
 		Assert.Equal(2, root.mundo);
 		Assert.Equal(2, root.medallas[7]);
+		//repetir el ultimo nivel de un mundo anterior deja el nivel alcanzado
+		root.nivel = 5;
+		root.mundo_actual = 1;
+		root.nivel_actual = 8;
+		root.save_level(3);
+		Assert.Equal(5, root.nivel);
 		//el ultimo nivel del ultimo mundo gana el juego
 		root.mundo_actual = root.mundo = 8;
 		root.nivel_actual = 8;
@@ -84,9 +90,14 @@ public class final {
 		_guardias[0].GetComponent<enemigo_mapa_bh>().recive_dmg(1, "expl");
 		juego.orden("frames 60");
 		Assert.False(manager().get_juego_ganado());
+		juego.casilla(12, 1);
 		_guardias[1].GetComponent<enemigo_mapa_bh>().recive_dmg(1, "expl");
 		juego.orden("frames 60");
 		Assert.True(manager().get_juego_ganado());
+		//el fin de la caminata no gana otra vez
+		juego.orden("frames 200");
+		Assert.Single(Engine.SceneObjects, g => g.name == "cartel_win(Clone)");
+		Assert.Equal(5, root.nivel);
 	}
 
 	[Fact]
