@@ -217,9 +217,6 @@ public static class escenas {
 		foreach (string _agua in new[]{ "agua_anim", "agua_anim_clift" }){
 			GameObject _g = prefab(_agua);
 			dibujo(_g, _agua);
-			RuntimeAnimatorController _ola = animacion(_agua, (null, 30, null));
-			_ola.clips[0].loop = true;
-			_g.AddComponent<Animator>().runtimeAnimatorController = _ola;
 			typeof(obj_repository_bh).GetField(_agua).SetValue(_repo, _g);
 		}
 
@@ -365,7 +362,7 @@ public static class escenas {
 		_bh.sp_renderer_balas.enabled = false;
 
 		btn_camara_free _cam = boton<btn_camara_free>("btn_camara", _hud.transform, 6, -4.2f);
-		_cam.cam_off = _cam.GetComponent<SpriteRenderer>().sprite = new Sprite("cam_off");
+		_cam.cam_off = new Sprite("cam_off");
 		_cam.cam_on = new Sprite("cam_on");
 		boton<btn_options_ingame>("btn_options", _hud.transform, 7.5f, -4.2f);
 		return _hud;

@@ -8,7 +8,6 @@ using UnityEngine;
 public static class host {
 
 	public static void Main(){
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "mono_ninja_sniper", "playerprefs.txt");
 		Application.platform = RuntimePlatform.Android;

@@ -26,14 +26,13 @@ namespace ChartboostSDK
 		public static void showMoreApps_cydeza() => Console.WriteLine("ad: more apps");
 
 		// el usuario toca el anuncio que esta en pantalla
-		public static bool clickInterstitial()
+		public static void clickInterstitial()
 		{
-			if (mostrando == null) return false;
+			if (mostrando == null) return;
 			CBLocation location = mostrando;
 			mostrando = null;
 			Console.WriteLine("ad: interstitial clicked");
 			didClickInterstitial?.Invoke(location);
-			return true;
 		}
 	}
 }

@@ -89,7 +89,6 @@ namespace UnityEngine
 			public string trigger;
 			public int frames;
 			public string evento;
-			public bool loop;
 		}
 		public List<Clip> clips = new List<Clip>();
 		public RuntimeAnimatorController(string name) => this.name = name;
@@ -103,7 +102,6 @@ namespace UnityEngine
 		[NonSerialized] readonly Dictionary<int, float> pesos = new Dictionary<int, float>();
 		[NonSerialized] RuntimeAnimatorController.Clip actual;
 		[NonSerialized] int quedan;
-		[NonSerialized] bool defecto_hecho;
 
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
@@ -112,7 +110,6 @@ namespace UnityEngine
 			{
 				controlador = value;
 				actual = null;
-				defecto_hecho = false;
 			}
 		}
 
@@ -139,14 +136,13 @@ namespace UnityEngine
 			if (actual == null)
 			{
 				RuntimeAnimatorController.Clip defecto = controlador.clips.Find(c => c.trigger == null);
-				if (defecto == null || (defecto_hecho && !defecto.loop)) return;
+				if (defecto == null) return;
 				actual = defecto;
 				quedan = defecto.frames;
 			}
 			if (--quedan > 0) return;
 			RuntimeAnimatorController.Clip fin = actual;
 			actual = null;
-			if (fin.trigger == null) defecto_hecho = true;
 			if (fin.evento != null) Engine.enviar(gameObject, fin.evento);
 		}
 	}

@@ -24,8 +24,7 @@ namespace UnityEngine
 
 		internal static void registrar(GameObject g) => objetos.Add(g);
 		internal static void registrar(Component c) => componentes.Add(c);
-		internal static IEnumerable<GameObject> en_escena() => objetos.Where(g => !g.destroyed && !g.es_asset && g.activeInHierarchy);
-		public static IEnumerable<GameObject> SceneObjects => en_escena();
+		public static IEnumerable<GameObject> SceneObjects => objetos.Where(g => !g.destroyed && !g.es_asset && g.activeInHierarchy);
 		static bool vivo(Behaviour b) => !b.destroyed && b.enabled && !b.gameObject.es_asset && b.gameObject.activeInHierarchy;
 
 		// un prefab: fuera de la escena, nunca actualizado ni encontrado

@@ -18,11 +18,11 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !es_nulo(o);
 
 		public static Object Instantiate(Object original) => Clonador.clonar((GameObject)original, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clonador.clonar((GameObject)original, position, rotation);
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clonador.clonar((GameObject)original, position);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 		public static void Destroy(Object obj) => Engine.destruir(obj);
-		public static void DontDestroyOnLoad(Object target) => ((target as GameObject) ?? ((Component)target).gameObject).transform.root.gameObject.conservar = true;
+		public static void DontDestroyOnLoad(Object target) => ((GameObject)target).transform.root.gameObject.conservar = true;
 	}
 
 	public sealed class GameObject : Object
@@ -39,7 +39,6 @@ namespace UnityEngine
 			componentes.Add(transform);
 			Engine.registrar(this);
 		}
-		public GameObject() : this("New Game Object") { }
 
 		public bool activeInHierarchy => activo && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => activo = value;
@@ -62,9 +61,9 @@ namespace UnityEngine
 			Engine.registrar(c);
 		}
 
-		public static GameObject Find(string name) => Engine.en_escena().FirstOrDefault(g => g.name == name);
-		public static GameObject FindGameObjectWithTag(string tag) => Engine.en_escena().FirstOrDefault(g => g.tag == tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.en_escena().Where(g => g.tag == tag).ToArray();
+		public static GameObject Find(string name) => Engine.SceneObjects.FirstOrDefault(g => g.name == name);
+		public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects.FirstOrDefault(g => g.tag == tag);
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects.Where(g => g.tag == tag).ToArray();
 	}
 
 	public class Component : Object
@@ -74,7 +73,6 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 	}
 
 	public class Behaviour : Component
@@ -94,7 +92,6 @@ namespace UnityEngine
 		internal readonly List<Transform> hijos = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
-		public Quaternion rotation = Quaternion.identity;
 
 		// posicion de mundo: la del padre mas la local (sin rotacion ni escala del padre)
 		public Vector3 position
@@ -122,16 +119,12 @@ namespace UnityEngine
 	// copia de un GameObject con sus hijos y componentes, como Instantiate
 	static class Clonador
 	{
-		internal static GameObject clonar(GameObject original, Vector3? posicion, Quaternion rotacion = default)
+		internal static GameObject clonar(GameObject original, Vector3? posicion)
 		{
 			var mapa = new Dictionary<Object, Object>();
 			GameObject copia = copiar(original, null, mapa);
 			copia.name = original.name + "(Clone)";
-			if (posicion.HasValue)
-			{
-				copia.transform.position = posicion.Value;
-				copia.transform.rotation = rotacion;
-			}
+			if (posicion.HasValue) copia.transform.position = posicion.Value;
 			foreach (var par in mapa)
 				if (par.Key is Component c && !(c is Transform)) copiar_campos(c, (Component)par.Value, mapa);
 			foreach (var nuevo in mapa.Values.OfType<MonoBehaviour>().ToList())
@@ -146,7 +139,6 @@ namespace UnityEngine
 			mapa[o.transform] = g.transform;
 			g.transform.localPosition = o.transform.localPosition;
 			g.transform.localScale = o.transform.localScale;
-			g.transform.rotation = o.transform.rotation;
 			if (!(padre is null))
 			{
 				g.transform.padre = padre;

@@ -27,9 +27,8 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		public Vector3 eulerAngles;
 		public static Quaternion identity => new Quaternion();
-		public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
+		public static Quaternion Euler(float x, float y, float z) => identity;
 	}
 
 	public struct Color
@@ -63,6 +62,5 @@ namespace UnityEngine
 		static readonly System.Random azar = new System.Random();
 		// entero: max excluido, como en Unity
 		public static int Range(int min, int max) => max <= min ? min : azar.Next(min, max);
-		public static float Range(float min, float max) => min + (float)azar.NextDouble() * (max - min);
 	}
 }
