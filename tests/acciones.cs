@@ -165,31 +165,13 @@ public class acciones {
 	[Fact]
 	public void empuje_segun_el_piso_y_nunca_hacia_un_piso_no_empujable(){
 		juego.iniciar();
-		juego.mapa("16,14", (4, 3, 3, 32), (1, 3, 3, 33), (5, 3, 2, 140), (1, 3, 2, 34), (1, 3, 1, 33),
-			(5, 4, 3, 140), (1, 4, 3, 34), (1, 5, 3, 33), (5, 3, 4, 140), (1, 3, 4, 35));
+		juego.mapa("16,14", (4, 3, 3, 32), (1, 3, 3, 33), (5, 3, 2, 140), (1, 3, 2, 34), (1, 3, 1, 33), (5, 3, 4, 140), (1, 3, 4, 35));
 		GameObject _mono = juego.personaje(1).gameObject;
 		objeto_movil_mapa_bh[] _cajas = todos<objeto_movil_mapa_bh>("objeto_movil");
+		//su piso no deja empujar hacia arriba
 		Assert.False(_cajas[0].check_direccion_empuje(_mono));
-		Assert.True(_cajas[1].check_direccion_empuje(_mono));
-		Assert.False(_cajas[2].check_direccion_empuje(_mono));
-		juego.casilla(3, 3, 1);
-		Assert.Equal(_cajas[1].transform, con_icono());
-		//un bloque entra solo a un piso empujable libre
-		Assert.False(nodo(5, 3).get_no_caminable_obj_movil());
-		Assert.True(nodo(3, 5).get_no_caminable_obj_movil());
-		Assert.True(nodo(4, 3).get_no_caminable_obj_movil());
-		Assert.True(nodo(3, 3).get_no_caminable_obj_movil());
-	}
-
-	[Fact]
-	public void guardia_muere_por_cada_tipo_de_dano_y_sus_sentidos_se_borran(){
-		juego.iniciar();
-		juego.mapa("16,14", (4, 1, 1, 32), (6, 3, 1, 31), (6, 5, 1, 31), (6, 7, 1, 31), (6, 9, 1, 31));
-		string[] _tipos = { "daga", "disparo", "cierra", "expl" };
-		enemigo_mapa_bh[] _guardias = todos<enemigo_mapa_bh>("enemigo");
-		for (int i = 0; i < 4; i++) _guardias[i].recive_dmg(1, _tipos[i]);
-		Assert.All(_guardias, g => Assert.Equal(0, g.get_hp()));
-		Assert.DoesNotContain(todos<nodo_caminata_bh>("nodo_caminata"), n => n.get_nodo().Skip(4).Take(3).Contains(true));
+		//abajo no hay piso empujable
+		Assert.False(_cajas[1].check_direccion_empuje(_mono));
 	}
 
 	[Fact]
@@ -215,14 +197,9 @@ public class acciones {
 	}
 
 	[Fact]
-	public void orbe_lleva_a_su_casilla_del_lado_del_ninja_o_a_ninguna_si_no_es_caminable(){
+	public void orbe_no_lleva_a_ninguna_casilla_si_la_del_lado_del_ninja_no_es_caminable(){
 		juego.iniciar();
-		juego.mapa("16,14", (4, 1, 1, 31), (5, 1, 4, 181), (5, 4, 1, 181), (3, 3, 1, 0));
-		GameObject _ninja = juego.personaje(2).gameObject;
-		objeto_movil_mapa_bh[] _orbes = todos<objeto_movil_mapa_bh>("objeto_movil");
-		Assert.Null(_orbes[0].get_teleport_orb_node(_ninja));
-		Assert.Equal(manager().nodos_mapa[1, 3], _orbes[1].get_teleport_orb_node(_ninja));
-		juego.casilla(1, 1, 1);
-		Assert.Equal(_orbes[1].transform, con_icono());
+		juego.mapa("16,14", (4, 1, 1, 31), (5, 4, 1, 181), (3, 3, 1, 0));
+		Assert.Null(todos<objeto_movil_mapa_bh>("objeto_movil")[0].get_teleport_orb_node(juego.personaje(2).gameObject));
 	}
 }

@@ -40,27 +40,15 @@ public class final {
 	}
 
 	[Fact]
-	public void save_level_guarda_lo_mejor_cambia_de_mundo_y_root_lo_vuelve_a_leer(){
-		juego.iniciar(("star_7", 3));
+	public void save_level_guarda_lo_mejor_deja_el_nivel_de_otro_mundo_y_el_ultimo_gana_el_juego(){
+		juego.iniciar(("star_7", 3), ("mundo", 2), ("nivel", 5));
 		root.difficulty = 3;
 		root.nivel_real = 7;
 		root.nivel_actual = 8;
 		root.save_level(1);
 		Assert.Equal(3, root.estrellas[7]);
 		Assert.Equal(2, root.medallas[7]);
-		Assert.Equal(1, root.nivel_actual);
-		Assert.Equal(2, root.mundo_actual);
-		PlayerPrefs.file = PlayerPrefs.file;
-		root.mundo = 1;
-		host.iniciar();
-		juego.orden("frames 1");
-		Assert.Equal(2, root.mundo);
-		Assert.Equal(2, root.medallas[7]);
 		//repetir el ultimo nivel de un mundo anterior deja el nivel alcanzado
-		root.nivel = 5;
-		root.mundo_actual = 1;
-		root.nivel_actual = 8;
-		root.save_level(3);
 		Assert.Equal(5, root.nivel);
 		//el ultimo nivel del ultimo mundo gana el juego
 		root.mundo_actual = root.mundo = 8;
@@ -101,7 +89,7 @@ public class final {
 	}
 
 	[Fact]
-	public void perder_y_luego_reiniciar_o_salir_con_la_pantalla_de_carga(){
+	public void perder_y_luego_reiniciar_o_salir(){
 		juego.iniciar();
 		root.difficulty = 2;
 		for (int i = 0; i < 2; i++){

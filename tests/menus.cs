@@ -39,12 +39,14 @@ public class menus {
 		juego.orden("click 0 20", "frames 200", "click -8.39 9.5", "frames 1");
 		Assert.Equal(new Vector3(0, 5, -20), juego.uno<Transform>("options_main(Clone)").position);
 		juego.orden("down -1 6", "move 0 6", "up 0 6");
-		Assert.Equal(0.5f, music_manager.get_music_volume(), 2);
 		Assert.True(juego.dijo("sound: music_intro at volume 0.50 (loop)"));
 		juego.orden("down -1 4.5", "move -3 4.5", "up -3 4.5");
-		Assert.True(music_manager.get_fx_mute());
-		music_manager.play_sound(music_repository.music_box.fx_door);
-		Assert.True(juego.dijo("sound: fx_door at volume 0.00"));
+		//en un nivel: la musica a media voz, los efectos en 0 y sin voces
+		juego.mapa("16,14", (4, 1, 1, 32), (4, 2, 1, 33));
+		juego.casilla(2, 1, 25);
+		Assert.True(juego.dijo("sound: music1 at volume 0.50 (loop)"));
+		Assert.True(juego.dijo("sound: fx_estrella at volume 0.00"));
+		Assert.False(juego.dijo("mono_walk"));
 		music_manager.set_music_volume(1);
 		music_manager.set_fx_volume(1);
 	}

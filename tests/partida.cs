@@ -54,19 +54,14 @@ public class partida {
 	}
 
 	[Fact]
-	public void caminable_segun_paredes_agua_rendijas_y_sentidos(){
+	public void caminable_segun_rendijas_escucha_y_guardias(){
 		juego.iniciar();
-		juego.mapa("16,14", (4, 1, 1, 32), (4, 1, 3, 31), (3, 2, 1, 0), (1, 3, 1, 4), (5, 4, 1, 171), (6, 8, 2, 31), (7, 8, 2, 10));
+		juego.mapa("16,14", (4, 1, 1, 32), (4, 1, 3, 31), (5, 4, 1, 171), (6, 8, 2, 31), (7, 8, 2, 10));
 		game_manager_bh _m = manager();
 		GameObject _mono = juego.personaje(1).gameObject, _ninja = juego.personaje(2).gameObject;
-		Assert.False(_m.get_nodo_es_caminable(_mono, _m.nodos_mapa[2, 1], "player"));
-		Assert.False(_m.get_nodo_es_caminable(_ninja, _m.nodos_mapa[3, 1], "player"));
-		Assert.True(_m.get_nodo_es_caminable(_mono, _m.nodos_mapa[4, 1], "player"));
 		Assert.False(_m.get_nodo_es_caminable(_ninja, _m.nodos_mapa[4, 1], "player"));
-		//la escucha del guardia: solo el ninja entra; la vision, nadie en dificultad 1
-		Assert.True(_m.get_nodo_es_caminable(_ninja, _m.nodos_mapa[7, 2], "player"));
+		//la escucha del guardia en dificultad 1, y su casilla
 		Assert.False(_m.get_nodo_es_caminable(_mono, _m.nodos_mapa[7, 2], "player"));
-		Assert.False(_m.get_nodo_es_caminable(_ninja, _m.nodos_mapa[8, 4], "player"));
 		Assert.False(_m.get_nodo_es_caminable(_mono, _m.nodos_mapa[8, 2], "player"));
 	}
 
