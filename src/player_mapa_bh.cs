@@ -96,13 +96,13 @@ public class player_mapa_bh : MonoBehaviour {
 
         camara = Camera.main.GetComponent<camara_free_movement>();
 
+        tile_actual = get_nodo(transform.position.x, transform.position.y);
+        block_lugar_player(tile_actual);
+
         if(tipo == root.follow_player || camara.get_follow() == false){
             camara.goto_position(gameObject);
             select_me();
         }
-
-        tile_actual = get_nodo(transform.position.x, transform.position.y);
-        block_lugar_player(tile_actual);
 	}
 
     public void set_hud(GameObject _hud)
@@ -903,11 +903,11 @@ public class player_mapa_bh : MonoBehaviour {
 
         if (queue_action == "empuja")
         {
-            crear_fx_secuencial(1, fx_accion); //crea efecto sonido
+            crear_fx_secuencial(0, fx_accion); //crea efecto sonido
         }
         if (queue_action == "romper")
         {
-            crear_fx_secuencial(1, fx_att); //crea efecto sonido
+            crear_fx_secuencial(3, fx_att); //crea efecto sonido
         }
 
         esta_animando_golpe = true;

@@ -79,9 +79,8 @@ public class root : MonoBehaviour
 		if(nivel_actual > nivel_max_per_mundo)
 		{	
 			nivel_actual = 1;
-			if(mundo_actual == mundo) nivel = nivel_actual;
 			if(mundo_actual >= mundo_max){ ganaste_el_juego = true; }
-			else if(mundo_actual == mundo){mundo++; mundo_actual++;}
+			else{ if(mundo_actual == mundo){mundo++; nivel = nivel_actual;} mundo_actual++; }
 		}
 		//guardar maximos alcanzados
 		PlayerPrefs.SetInt("mundo_actual", mundo_actual);

@@ -66,7 +66,10 @@ public class acciones {
 	[Fact]
 	public void mono_rompe_un_objeto_y_libera_el_paso(){
 		juego.iniciar();
+		//menos voces de golpe que de seleccion, y la seleccion ya sono
+		music_repository.music_box.mono_att = new[]{ new AudioClip("mono_att_0") };
 		juego.mapa("16,14", (4, 1, 1, 32), (5, 2, 1, 114));
+		juego.orden("frames 60");
 		juego.casilla(1, 1, 1);
 		juego.casilla(2, 1, 13);
 		Assert.Empty(juego.con_tag("objeto_movil"));

@@ -48,13 +48,15 @@ public class final {
 		root.save_level(1);
 		Assert.Equal(3, root.estrellas[7]);
 		Assert.Equal(2, root.medallas[7]);
-		//repetir el ultimo nivel de un mundo anterior deja el nivel alcanzado
+		//repetir el ultimo nivel de un mundo anterior deja el nivel alcanzado y pasa al mundo siguiente
 		Assert.Equal(5, root.nivel);
-		//el ultimo nivel del ultimo mundo gana el juego
+		Assert.Equal(2, root.mundo_actual);
+		//el ultimo nivel del ultimo mundo gana el juego y deja sus niveles abiertos
 		root.mundo_actual = root.mundo = 8;
 		root.nivel_actual = 8;
 		root.save_level(3);
 		Assert.True(root.ganaste_el_juego);
+		Assert.Equal(9, root.nivel);
 	}
 
 	[Fact]
