@@ -29,7 +29,9 @@ public static class host {
 	public static void ejecutar(string _linea){
 		string[] _partes = _linea.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if(_partes.Length == 0) return;
-		float[] _n = _partes.Skip(1).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
+		float[] _n = _partes.Skip(1).Select(p => float.TryParse(p, CultureInfo.InvariantCulture, out float _v) ? _v : float.NaN).ToArray();
+		int _pide = _partes[0] == "frames" ? 1 : new[]{ "click", "down", "move", "up" }.Contains(_partes[0]) ? 2 : 0;
+		if(_n.Length < _pide || _n.Take(_pide).Any(float.IsNaN)){ Console.WriteLine("needs " + _pide + " numbers: " + _linea); return; }
 		switch (_partes[0]){
 			case "frames": cuadros((int)_n[0]); break;
 			case "click":

@@ -353,6 +353,7 @@ public class nodo_caminata_bh : MonoBehaviour {
 			test = false;
 			sp_renderer.enabled = test_anterior;
 			sp_renderer.sprite = sprite_actual;
+			test_anterior = false;
 		}
 	}
 

@@ -468,6 +468,10 @@ public class objeto_movil_mapa_bh : MonoBehaviour {
 	private void destruir(){
 		//refrescar matrix pared destruible bb!!
 		tile_actual.GetComponent<nodo_caminata_bh>().set_pared_obj_movil(false);
+		if (tile_destino != null) {
+			unblock_camino (tile_destino);
+			game_manager.remove_movimiento (this.gameObject);
+		}
 		refresh_vision ();
 		Destroy(this.gameObject);
 	}
