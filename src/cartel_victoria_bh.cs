@@ -10,7 +10,7 @@ public class cartel_victoria_bh : MonoBehaviour
 	{
 		sp_renderer = GetComponent<SpriteRenderer>();
 		root.change_alpha(alpha,sp_renderer);
-		root.ad_charboost();
+		root.ad_chartboost();
 
 	}
 

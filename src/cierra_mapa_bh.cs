@@ -186,11 +186,11 @@ public class cierra_mapa_bh : MonoBehaviour
 	void check_atake_enemigos()
 	{
 		
-		foreach(GameObject gmo_player in GameObject.FindGameObjectsWithTag("enemigo"))
+		foreach(GameObject gmo_enemigo in GameObject.FindGameObjectsWithTag("enemigo"))
 		{
-			if(game_manager.check_colision_range(gmo_player, gameObject, 0.5f))
+			if(game_manager.check_colision_range(gmo_enemigo, gameObject, 0.5f))
 			{
-				gmo_player.GetComponent<enemigo_mapa_bh>().recive_dmg(99, "cierra");
+				gmo_enemigo.GetComponent<enemigo_mapa_bh>().recive_dmg(99, "cierra");
 			}
 		}
 	}

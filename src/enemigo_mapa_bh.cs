@@ -289,42 +289,42 @@ public class enemigo_mapa_bh : MonoBehaviour
 		{
 			aux_x = 0;
 			aux_y = 1;
-			bool izq = try_add_nodo_escucha(aux_x, aux_y);
+			bool up = try_add_nodo_escucha(aux_x, aux_y);
 
 			aux_x = 0;
 			aux_y = -1;
-			bool der = try_add_nodo_escucha(aux_x, aux_y);
+			bool down = try_add_nodo_escucha(aux_x, aux_y);
 
 			aux_x = 1;
 			aux_y = 0;
-			bool up = try_add_nodo_escucha(aux_x, aux_y);
+			bool der = try_add_nodo_escucha(aux_x, aux_y);
 
 			aux_x = -1;
 			aux_y = 0;
-			bool down = try_add_nodo_escucha(aux_x, aux_y);
+			bool izq = try_add_nodo_escucha(aux_x, aux_y);
 
-			if (up || izq)
+			if (der || up)
 			{
 				aux_x = 1;
 				aux_y = 1;
 				try_add_nodo_escucha(aux_x, aux_y);
 			}
 
-			if (up || der)
+			if (der || down)
 			{
 				aux_x = 1;
 				aux_y = -1;
 				try_add_nodo_escucha(aux_x, aux_y);
 			}
 
-			if (down || der)
+			if (izq || down)
 			{
 				aux_x = -1;
 				aux_y = -1;
 				try_add_nodo_escucha(aux_x, aux_y);
 			}
 
-			if (down || izq)
+			if (izq || up)
 			{
 				aux_x = -1;
 				aux_y = 1;
@@ -337,16 +337,16 @@ public class enemigo_mapa_bh : MonoBehaviour
 	{
 		int[] _aux_posi = root.position_to_grid(transform.position.x, transform.position.y);
 		GameObject aux_obj = manager.GetComponent<game_manager_bh>().get_nodo_caminata(_aux_posi[0], _aux_posi[1]);
-		nodo_caminata_bh aux_budle = aux_obj.GetComponent<nodo_caminata_bh>();
-		aux_budle.set_enemigo(true);
+		nodo_caminata_bh aux_nodo = aux_obj.GetComponent<nodo_caminata_bh>();
+		aux_nodo.set_enemigo(true);
 	}
 
 	void unblock_lugar_enemigo()
 	{
 		int[] _aux_posi = root.position_to_grid(transform.position.x, transform.position.y);
 		GameObject aux_obj = manager.GetComponent<game_manager_bh>().get_nodo_caminata(_aux_posi[0], _aux_posi[1]);
-		nodo_caminata_bh aux_budle = aux_obj.GetComponent<nodo_caminata_bh>();
-		aux_budle.set_enemigo(false);
+		nodo_caminata_bh aux_nodo = aux_obj.GetComponent<nodo_caminata_bh>();
+		aux_nodo.set_enemigo(false);
 	}
 
 	// =============================================================
@@ -362,14 +362,14 @@ public class enemigo_mapa_bh : MonoBehaviour
 
 		if (aux_obj != null)
 		{
-			nodo_caminata_bh aux_budle = aux_obj.GetComponent<nodo_caminata_bh>();
-			bool[] atributos = aux_budle.get_nodo();
+			nodo_caminata_bh aux_nodo = aux_obj.GetComponent<nodo_caminata_bh>();
+			bool[] atributos = aux_nodo.get_nodo();
 
 			if (atributos[1])
 			{
-				tiles_vision.Add(aux_budle);
-				aux_budle.set_vision(true);
-				aux_budle.check_player_visivility(game_manager.get_player());
+				tiles_vision.Add(aux_nodo);
+				aux_nodo.set_vision(true);
+				aux_nodo.check_player_visivility(game_manager.get_player());
 				return true;
 			}
 			else
@@ -386,14 +386,14 @@ public class enemigo_mapa_bh : MonoBehaviour
 
 		if (aux_obj != null)
 		{
-			nodo_caminata_bh aux_budle = aux_obj.GetComponent<nodo_caminata_bh>();
-			bool[] atributos = aux_budle.get_nodo();
+			nodo_caminata_bh aux_nodo = aux_obj.GetComponent<nodo_caminata_bh>();
+			bool[] atributos = aux_nodo.get_nodo();
 
 			if (atributos[1])
 			{
-				tiles_escucha.Add(aux_budle);
-				aux_budle.set_escucha(true);
-				aux_budle.check_player_visivility(game_manager.get_player());
+				tiles_escucha.Add(aux_nodo);
+				aux_nodo.set_escucha(true);
+				aux_nodo.check_player_visivility(game_manager.get_player());
 				return true;
 			}
 			else

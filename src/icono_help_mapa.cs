@@ -36,25 +36,25 @@ public class icono_help_mapa : MonoBehaviour {
 		tipo = _tipo;	
 		int _i = 0;
 
-		Sprite[] _sss = sp_1;
+		Sprite[] _sprites = sp_1;
 
 		if ( _tipo == 0 ) {	
-				_sss = sp_1;
+				_sprites = sp_1;
 		} 
 		
 		if ( _tipo == 1 ) {
-			_sss = sp_2;
+			_sprites = sp_2;
 		}
 		
 		if ( _tipo == 2 ) {
-			_sss = sp_3;
+			_sprites = sp_3;
 		}
 			
 		
 
 		
 		foreach (SpriteRenderer _sp in sp_renderer) {
-			_sp.sprite = _sss[_i];
+			_sp.sprite = _sprites[_i];
 			_i++;
 		}
 		

@@ -308,7 +308,7 @@ public class root : MonoBehaviour
 		Application.LoadLevel("juego");
 	}
 
-	public static void ad_charboost()
+	public static void ad_chartboost()
 	{
 		if(full_game != 1)
 		{
