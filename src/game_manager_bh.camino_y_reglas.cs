@@ -443,7 +443,7 @@ public partial class game_manager_bh : MonoBehaviour {
 	
 	public void crear_fx_reciclable (Vector3 _pos, GameObject _obj) {
 
-		GameObject aux_t = Instantiate(_obj, _pos, Quaternion.identity) as GameObject;
+		Instantiate(_obj, _pos, Quaternion.identity);
 
 	}
 
@@ -458,7 +458,7 @@ public partial class game_manager_bh : MonoBehaviour {
 
 	public void crear_fx_reciclable (Vector3 _pos, GameObject _obj, Quaternion _rot) {
 
-		GameObject aux_t = Instantiate(_obj, _pos, _rot) as GameObject;
+		Instantiate(_obj, _pos, _rot);
 		
 	}
 

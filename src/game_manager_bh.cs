@@ -277,10 +277,10 @@ public partial class game_manager_bh : MonoBehaviour {
 		float _py = root.alto_tile * _fila;
 		
 		if(_a == 31){
-			GameObject _enemigo = (GameObject)Instantiate (obj_repository_bh.instance.enemigo_mapa, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
+			GameObject _enemigo = Instantiate (obj_repository_bh.instance.enemigo_mapa, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
 			_enemigo.GetComponent<enemigo_mapa_bh>().init(_a, _beha);
 		}else if(_a == 30){
-			GameObject _enemigo = (GameObject)Instantiate (obj_repository_bh.instance.cierra_mapa, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
+			GameObject _enemigo = Instantiate (obj_repository_bh.instance.cierra_mapa, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
 			_enemigo.GetComponent<cierra_mapa_bh>().init(_a, _beha);
 		}
 		
@@ -332,7 +332,7 @@ public partial class game_manager_bh : MonoBehaviour {
 		float _px = root.ancho_tile * _columna;
 		float _py = root.alto_tile * _fila;
 		
-		GameObject _nodo = (GameObject)Instantiate (obj_repository_bh.instance.nodo_caminata_mapa, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
+		GameObject _nodo = Instantiate (obj_repository_bh.instance.nodo_caminata_mapa, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
 		
 		nodos_mapa[_columna, _fila*-1] = _nodo;
 		nodos_mapa_script[_columna, _fila*-1] = _nodo.GetComponent<nodo_caminata_bh>();
@@ -361,7 +361,7 @@ public partial class game_manager_bh : MonoBehaviour {
 		float _px = root.ancho_tile * _columna;
 		float _py = root.alto_tile * _fila;
 		
-		GameObject _tile = (GameObject) Instantiate (obj_repository_bh.instance.tile_juego, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
+		GameObject _tile = Instantiate (obj_repository_bh.instance.tile_juego, new Vector3(_px, _py, 0), Quaternion.identity) as GameObject;
 		_tile.GetComponent<tile_bh>().init(_tipo, int.Parse(_parte),_id);
 	}
 	

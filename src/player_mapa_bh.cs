@@ -393,8 +393,8 @@ public class player_mapa_bh : MonoBehaviour {
             float _ya = transform.position.y;
           
 
-            _xa = get_paso_movimiento((float)_xa, (float)_xd);
-            _ya = get_paso_movimiento((float)_ya, (float)_yd);
+            _xa = get_paso_movimiento(_xa, _xd);
+            _ya = get_paso_movimiento(_ya, _yd);
           
             check_direccion_mirada(_xa, _ya); //cambio la direction mirada
 
@@ -679,8 +679,7 @@ public class player_mapa_bh : MonoBehaviour {
     {
         // cofres
         if(puede_disparar == true){
-            List<GameObject> _nodos = new List<GameObject>();
-            _nodos = game_manager.busca_vecinos(get_nodo(transform.position.x, transform.position.y));
+            List<GameObject> _nodos = game_manager.busca_vecinos(get_nodo(transform.position.x, transform.position.y));
 
             foreach (GameObject _tile in _nodos)
             {

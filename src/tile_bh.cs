@@ -88,7 +88,7 @@ public class tile_bh : MonoBehaviour {
 		}
 		
 		if (_aux_go != null) {
-			GameObject _aux = Instantiate (_aux_go, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity) as GameObject;
+			Instantiate (_aux_go, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
 			_desaparece = true;
 		}
         
