@@ -99,7 +99,7 @@ public class nodo_nivel_bh : MonoBehaviour {
 	}
 	
 	public void init () {
-		nivel_real = (root.mundo_actual - 1) * 8 + nivel - 1;
+		nivel_real = (root.mundo_actual - 1) * root.nivel_max_per_mundo + nivel - 1;
 		busca_estrellas_y_medalla();
 		verifica_nivel_completado();
 		

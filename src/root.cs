@@ -239,8 +239,8 @@ public class root : MonoBehaviour
 		camara_ancho = (Camera.main.orthographicSize * Camera.main.aspect);
 		aspecto_actual = Camera.main.aspect;
 		cam_min_x = -ancho_tile/2;
-		cam_max_x =  (16 * ancho_tile)  - ancho_tile/2;
-		cam_min_y =  (14 * alto_tile) * -1 + alto_tile/2;
+		cam_max_x =  (columnas_tiles * ancho_tile)  - ancho_tile/2;
+		cam_min_y =  (filas_tiles * alto_tile) * -1 + alto_tile/2;
 		cam_max_y =   0 + alto_tile/2; 
 	}
 	//cambiar transparencias globales
@@ -297,8 +297,8 @@ public class root : MonoBehaviour
 	{
 		nivel_actual = 1;
 		mundo_actual = 1;
-		nivel = 8;
-		mundo = 8;
+		nivel = nivel_max_per_mundo;
+		mundo = mundo_max;
 		reset_levels();
 	}
 	void test_def_level()
